@@ -22,7 +22,6 @@ namespace ElvaTro.SceneManagement
     public abstract class SceneServiceImplement : ISceneService
     {
         protected abstract ISceneService _sceneServiceImplementation { get; }
-        private ISceneService _sceneServiceImplementation1 => _sceneServiceImplementation;
 
         public bool InitializeMainSceneOnLoad => _sceneServiceImplementation.InitializeMainSceneOnLoad;
         public string[] GetScenes(params string[] tags)
@@ -37,7 +36,7 @@ namespace ElvaTro.SceneManagement
 
         public UniTask UnloadSceneAsync(string sceneName, System.Threading.CancellationToken cancellationToken)
         {
-            return _sceneServiceImplementation1.UnloadSceneAsync(sceneName, cancellationToken);
+            return _sceneServiceImplementation.UnloadSceneAsync(sceneName, cancellationToken);
         }
 
         public event Action<string> OnLoadScene
@@ -68,13 +67,13 @@ namespace ElvaTro.SceneManagement
 
         public event Action<string> OnUnloadScene
         {
-            add => _sceneServiceImplementation1.OnUnloadScene+=value;
-            remove => _sceneServiceImplementation1.OnUnloadScene-=value;
+            add => _sceneServiceImplementation.OnUnloadScene+=value;
+            remove => _sceneServiceImplementation.OnUnloadScene-=value;
         }
         public event Action<string> OnSceneUnloaded
         {
-            add => _sceneServiceImplementation1.OnSceneUnloaded+=value;
-            remove => _sceneServiceImplementation1.OnSceneUnloaded-=value;
+            add => _sceneServiceImplementation.OnSceneUnloaded+=value;
+            remove => _sceneServiceImplementation.OnSceneUnloaded-=value;
         }
     }
 }
